@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour yet; its Start and Update are empty.
+/// </summary>
+public class StartSceenHover : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+}
