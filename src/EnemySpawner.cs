@@ -21,7 +21,7 @@ public class EnemySpawner : MonoBehaviour
         currentSpawn = 0;
         unitsSpawned = 4;
         spawnRate = 1.0f;
-        startSpawnTime = GameStateController.currentTime;
+        startSpawnTime = Time.time;
 
         FindObjectOfType<AudioManager>().Play("PrepareYourself");
         FindObjectOfType<AudioManager>().Play("GameLoop");
