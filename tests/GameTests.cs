@@ -24,6 +24,7 @@ public abstract class Play
     protected Play()
     {
         foreach (var (field, value) in fresh) field.SetValue(null, value);
+        Engine.objects.Clear();
         Console.SetOut(output);
         Program.Start();
     }
@@ -55,7 +56,7 @@ public class Jobs : Play
     public void J02_StartLoadsTheArena()
     {
         Do("click Start");
-        Assert.EndsWith("scene 1", Out.Split("\nhide")[0]);
+        Assert.Contains("stop IntroLoop\nscene 1\n", Out);
         Assert.NotNull(Tagged("PlayerOne"));
         Assert.Null(Object.FindObjectOfType<TitleScreen>());
     }
@@ -74,16 +75,17 @@ public class Jobs : Play
     [Fact]
     public void J04_PlayerOneMovesTurnsFiresAndDies()
     {
-        Do("click Start", "d 16");
+        Do("click Start", "d 15", "w 16");
         var p1 = Tagged("PlayerOne");
-        Assert.Equal(-2f, p1.transform.position.x, 2);
+        Assert.Equal((-2f, 1f), (MathF.Round(p1.transform.position.x, 2), MathF.Round(p1.transform.position.y, 2)));
         Assert.Contains("PlayerOne Direction 2", Out);
-        Do("w d 3", "wait 1");
-        Assert.DoesNotContain("Direction 1", Out);
+        Assert.Contains("PlayerOne Direction 1", Out);
+        Do("a w 3", "wait 1");
+        Assert.DoesNotContain("Direction 4", Out);
         Assert.Equal(0f, p1.GetComponent<Animator>().speed);
         Do("mouse0", "wait 5");
         var shot = Tagged("p1_projectile").transform.position;
-        Assert.True(shot.x > p1.transform.position.x + 0.5f && Math.Abs(shot.y - p1.transform.position.y) < 0.01f);
+        Assert.True(shot.y > p1.transform.position.y + 0.5f && Math.Abs(shot.x - p1.transform.position.x) < 0.01f);
         PlayerOneController.player1_health = 0;
         Do("wait 1");
         Assert.Contains("PlayerOne Direction 5\nPlayerOne Alive False", Out);
@@ -96,11 +98,11 @@ public class Jobs : Play
     [Fact]
     public void J05_PlayerTwoMovesTurnsFiresAndDies()
     {
-        Do("click Start", "left 16");
+        Do("click Start", "left 15", "up 16");
         var p2 = Tagged("PlayerTwo");
-        Assert.Equal(2f, p2.transform.position.x, 2);
+        Assert.Equal((2f, 1f), (MathF.Round(p2.transform.position.x, 2), MathF.Round(p2.transform.position.y, 2)));
         Assert.Contains("PlayerTwo Direction 4", Out);
-        Do("up");
+        Assert.Contains("PlayerTwo Direction 1", Out);
         Do("space", "wait 5");
         Assert.True(Tagged("p2_projectile").transform.position.y > p2.transform.position.y + 0.5f);
         PlayerTwoController.player2_health = 0;
@@ -163,9 +165,11 @@ public class Jobs : Play
     public void J10_BothPlayersDeadShowsTheDefeatMenuAndStopsTime()
     {
         PlayToDefeat();
+        Assert.Equal(3, Out.Split("play PlayerHasDied").Length);
         Assert.Contains("defeat!\nplay Defeated", Out);
         Assert.Contains("show GameOverMenu\nhide Complete", Out);
-        Assert.True(Tagged("Untagged") != null && GameStateController.GameOver);
+        var menu = Object.FindObjectOfType<UIManager>();
+        Assert.True(menu.defeat.activeInHierarchy && !menu.complete.activeInHierarchy);
         float time = Time.time;
         Do("wait 10");
         Assert.Equal(time, Time.time);
@@ -175,9 +179,12 @@ public class Jobs : Play
     [Fact]
     public void J11_HealthSpritesFollowHealth()
     {
-        Do("click Start", "wait 660");
-        var shown = Out.Split('\n').Where(l => l.StartsWith("P2Health"));
-        Assert.Equal(new[] { 3, 2, 1, 0 }.Select(n => "P2Health healthSpr " + n), shown);
+        PlayToDefeat();
+        foreach (var display in new[] { "P1Health", "P2Health" })
+        {
+            var shown = Out.Split('\n').Where(l => l.StartsWith(display));
+            Assert.Equal(new[] { 3, 2, 1, 0 }.Select(n => display + " healthSpr " + n), shown);
+        }
     }
 
     [Fact]
@@ -188,7 +195,7 @@ public class Jobs : Play
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1, GameStateController.currentRound);
         Assert.Equal((3f, 3), (PlayerOneController.player1_health, PlayerTwoController.player2_health));
-        Assert.EndsWith("scene 1", Out.Split("\nhide GameOverMenu")[^2]);
+        Assert.EndsWith("scene 1\nhide GameOverMenu\nhide Ichi\nhide Ni\nhide San\n", Out);
         Do("wait 200");
         Assert.Equal(1, EnemySpawner.currentSpawn);
         Assert.True(PlayerOneController.p1_isAlive && PlayerTwoController.p2_isAlive);
