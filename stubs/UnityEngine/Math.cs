@@ -28,8 +28,6 @@ namespace UnityEngine
             var d = (target - current).magnitude;
             return d <= maxDistanceDelta ? target : current + (target - current) * (maxDistanceDelta / d);
         }
-
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3
