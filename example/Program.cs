@@ -43,11 +43,7 @@ public static class Program
         int frames = 1;
         bool counted = words.Length > 1 && int.TryParse(words[^1], out frames);
         var keys = counted ? words[..^1] : words;
-        if (words.Length == 2 && words[0] == "wait" && counted)
-        {
-            Input.Hold();
-            return Engine.Run(frames);
-        }
+        if (words.Length == 2 && words[0] == "wait" && counted) return Engine.Run(frames);
         if (words.Length == 2 && words[0] == "click")
         {
             var button = Array.Find(Object.FindObjectsOfType<Button>(), b => b.gameObject.name == words[1]);
