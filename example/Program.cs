@@ -126,18 +126,17 @@ public static class Program
         start.AddComponent<Button>().onClick = () => load.LoadByIndex(1);
     }
 
-    // Players move 4 units a second (their speed is scaled by the frame time twice), enemies 1.5
-    // and shots 12.
+    // Players move 4 units a second, enemies 1.5 and shots 12.
     static void Arena()
     {
         Audio("PrepareYourself", "PlayerHasDied", "Congratulations", "Defeated", "GameLoop");
 
         var p1 = Player("PlayerOne", -3f, "p1_weapon");
         var one = p1.AddComponent<PlayerOneController>();
-        (one.speed, one.projectileSpeed, one.animationSpeed, one.projectile) = (240f, 720f, 1f, Shot("p1_projectile"));
+        (one.speed, one.projectileSpeed, one.animationSpeed, one.projectile) = (4f, 720f, 1f, Shot("p1_projectile"));
         var p2 = Player("PlayerTwo", 3f, "p2_weapon");
         var two = p2.AddComponent<PlayerTwoController>();
-        (two.speed, two.projectileSpeed, two.animationSpeed, two.projectile) = (240f, 720f, 1f, Shot("p2_projectile"));
+        (two.speed, two.projectileSpeed, two.animationSpeed, two.projectile) = (4f, 720f, 1f, Shot("p2_projectile"));
 
         var enemy = Body("Enemy", 0f, 0f, 0.4f, "Enemy");
         enemy.AddComponent<Animator>();

@@ -65,8 +65,8 @@ public class PlayerOneController : MonoBehaviour
         dirY = Mathf.RoundToInt(Input.GetAxis("P1_Vertical"));
 
         // Moves the game object(player) with a certain speed for framerate independence //
-        p1Body.velocity = new Vector2(dirX * speed * Time.deltaTime, 
-                                      dirY * speed * Time.deltaTime);
+        p1Body.velocity = new Vector2(dirX * speed, 
+                                      dirY * speed);
     }
 
     void fire()

@@ -63,8 +63,8 @@ public class PlayerTwoController : MonoBehaviour
         dirY = Mathf.RoundToInt(Input.GetAxis("P2_Vertical"));
 
         // Moves the game object(player) with a certain speed for framerate independence //
-        p2Body.velocity = new Vector2(dirX * speed * Time.deltaTime,
-                                      dirY * speed * Time.deltaTime);
+        p2Body.velocity = new Vector2(dirX * speed,
+                                      dirY * speed);
     }
 
     void fire()

@@ -75,9 +75,14 @@ public class Jobs : Play
     [Fact]
     public void J04_PlayerOneMovesTurnsFiresAndDies()
     {
-        Do("click Start", "d 15", "w 16");
+        Do("click Start");
         var p1 = Tagged("PlayerOne");
-        Assert.Equal((-2f, 1f), (MathF.Round(p1.transform.position.x, 2), MathF.Round(p1.transform.position.y, 2)));
+        Engine.frameRate = 30;
+        Do("w 15", "wait 1");
+        Assert.Equal(2f, MathF.Round(p1.transform.position.y, 2));
+        Engine.frameRate = 60;
+        Do("d 15", "w 16");
+        Assert.Equal((-2f, 3f), (MathF.Round(p1.transform.position.x, 2), MathF.Round(p1.transform.position.y, 2)));
         Assert.Contains("PlayerOne Direction 2", Out);
         Assert.Contains("PlayerOne Direction 1", Out);
         Do("a w 3", "wait 1");
@@ -98,9 +103,14 @@ public class Jobs : Play
     [Fact]
     public void J05_PlayerTwoMovesTurnsFiresAndDies()
     {
-        Do("click Start", "left 15", "up 16");
+        Do("click Start");
         var p2 = Tagged("PlayerTwo");
-        Assert.Equal((2f, 1f), (MathF.Round(p2.transform.position.x, 2), MathF.Round(p2.transform.position.y, 2)));
+        Engine.frameRate = 30;
+        Do("up 15", "wait 1");
+        Assert.Equal(2f, MathF.Round(p2.transform.position.y, 2));
+        Engine.frameRate = 60;
+        Do("left 15", "up 16");
+        Assert.Equal((2f, 3f), (MathF.Round(p2.transform.position.x, 2), MathF.Round(p2.transform.position.y, 2)));
         Assert.Contains("PlayerTwo Direction 4", Out);
         Assert.Contains("PlayerTwo Direction 1", Out);
         Do("space", "wait 5");

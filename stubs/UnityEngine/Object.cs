@@ -126,7 +126,7 @@ namespace UnityEngine
 
     /// <summary>
     /// The stand-in's own runner, in Unity's place: builds the scenes registered with SceneManager
-    /// and runs frames of 1/60 s.
+    /// and runs frames of 1/frameRate s.
     /// </summary>
     public static class Engine
     {
@@ -136,6 +136,7 @@ namespace UnityEngine
         internal static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         internal static int? load;
         internal static bool quit, building;
+        public static int frameRate = 60;
 
         /// <summary>A prefab is a template in no scene: never updated, found or hit.</summary>
         public static GameObject Prefab(GameObject g)
@@ -153,7 +154,7 @@ namespace UnityEngine
 
         static void Frame()
         {
-            Time.deltaTime = Time.timeScale / 60f;
+            Time.deltaTime = Time.timeScale / frameRate;
             Time.time += Time.deltaTime;
             foreach (var b in Object.FindObjectsOfType<MonoBehaviour>().Where(b => !b.started))
             {
