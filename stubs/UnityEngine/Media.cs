@@ -52,7 +52,7 @@ namespace UnityEngine
         // Sound runs in real time, so game time stopping doesn't hold it.
         internal void Tick()
         {
-            if (isPlaying && (left -= 1 / 60f) <= 0) Console.WriteLine("stop " + clip.name);
+            if (isPlaying && (left -= 1f / Engine.frameRate) <= 0) Console.WriteLine("stop " + clip.name);
         }
     }
 
