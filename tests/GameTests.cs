@@ -45,7 +45,7 @@ public abstract class Play
 public class Jobs : Play
 {
     [Fact]
-    public void J01_TitlePlaysWelcomeOverTheIntroLoop()
+    public void TitlePlaysWelcomeOverTheIntroLoop()
     {
         Do("wait 180");
         Assert.Contains("play Welcome\nplay IntroLoop\nstop Welcome\n", Out);
@@ -53,7 +53,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J02_StartLoadsTheArena()
+    public void StartLoadsTheArena()
     {
         Do("click Start");
         Assert.Contains("stop IntroLoop\nscene 1\n", Out);
@@ -62,7 +62,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J03_ASoundCuePlaysByName()
+    public void ASoundCuePlaysByName()
     {
         Do("click Start", "wait 150");
         var audio = Object.FindObjectOfType<AudioManager>();
@@ -73,7 +73,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J04_PlayerOneMovesTurnsFiresAndDies()
+    public void PlayerOneMovesTurnsFiresAndDies()
     {
         Do("click Start");
         var p1 = Tagged("PlayerOne");
@@ -101,7 +101,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J05_PlayerTwoMovesTurnsFiresAndDies()
+    public void PlayerTwoMovesTurnsFiresAndDies()
     {
         Do("click Start");
         var p2 = Tagged("PlayerTwo");
@@ -122,7 +122,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J06_AShotKillsTheEnemyItHits()
+    public void AShotKillsTheEnemyItHits()
     {
         Do("click Start", "d 45", "w", "wait 180", "mouse0", "wait 30");
         Assert.Contains("Enemy(Clone) isAlive False", Out);
@@ -132,7 +132,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J07_EnemiesComeOneASecondThreeSecondsAfterTheArenaStarts()
+    public void EnemiesComeOneASecondThreeSecondsAfterTheArenaStarts()
     {
         Do("wait 3600", "click Start", "wait 1");
         Assert.Contains("scene 1\nhide GameOverMenu\nhide Ichi\nhide Ni\nhide San\nplay PrepareYourself\nplay GameLoop", Out);
@@ -148,7 +148,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J08_AnEnemyThatReachesAPlayerCostsItHealth()
+    public void AnEnemyThatReachesAPlayerCostsItHealth()
     {
         Do("click Start", "wait 300");
         var enemy = Tagged("Enemy");
@@ -161,7 +161,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J09_ClearingARoundStartsTheNextWithMoreEnemies()
+    public void ClearingARoundStartsTheNextWithMoreEnemies()
     {
         Do("click Start", "wait 660");
         Assert.Equal(2, GameStateController.currentRound);
@@ -172,7 +172,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J10_BothPlayersDeadShowsTheDefeatMenuAndStopsTime()
+    public void BothPlayersDeadShowsTheDefeatMenuAndStopsTime()
     {
         PlayToDefeat();
         Assert.Equal(3, Out.Split("play PlayerHasDied").Length);
@@ -187,7 +187,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J11_HealthSpritesFollowHealth()
+    public void HealthSpritesFollowHealth()
     {
         PlayToDefeat();
         foreach (var display in new[] { "P1Health", "P2Health" })
@@ -198,7 +198,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J12_RestartBeginsRoundOneAgain()
+    public void RestartBeginsRoundOneAgain()
     {
         PlayToDefeat();
         Do("click Restart");
@@ -212,7 +212,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J13_QuitEndsTheProgram()
+    public void QuitEndsTheProgram()
     {
         PlayToDefeat();
         Assert.False(Program.Do("click Quit"));
