@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class EnemySpawner : MonoBehaviour
 {
-    public static float time1;
+    public static float lastSpawnTime;
     public static float startSpawnTime;
     public static float spawnRate;
     public static int unitsSpawned;
@@ -41,15 +41,15 @@ public class EnemySpawner : MonoBehaviour
     {
         if(currentSpawn < unitsSpawned)
         {
-            // time1 keeps its value from the previous round, so the first enemy of a new round may
-            // appear as soon as the delay ends.
-            float timer = GameStateController.currentTime - time1; 
+            // lastSpawnTime keeps its value from the previous round, so the first enemy of a new round
+            // may appear as soon as the delay ends.
+            float timer = GameStateController.currentTime - lastSpawnTime; 
             if (timer > spawnRate)
             {
                 // Enemies are parented to the spawner transform, so they spawn at its position.
                 Instantiate(enemy, spawnPos);
                 currentSpawn++;
-                time1 = Time.time;
+                lastSpawnTime = Time.time;
             }
         }
     }
